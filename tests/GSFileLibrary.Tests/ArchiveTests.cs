@@ -26,19 +26,42 @@ namespace GSFileLibrary.Tests
         public void CreatedArchiveOpensAndExtractsTheSameBytes()
         {
             string text = string.Join(Environment.NewLine, Enumerable.Range(0, 20000).Select(i => "Line " + i));
-            string archive = TestFiles.CreateArchive(@"vehicles\bus\bus.script", text, "readme.txt", "hello");
+            string archive = TestFiles.CreateArchive(@"vehicles\bus\bus.script", text, "readme.txt", "hello", "grüße.txt", "umlaut");
             string folder = TestFiles.NewFolder();
             using (GSFile gsFile = Open(archive))
             {
                 Assert.Equal("objects", gsFile.BaseFolderName);
                 Assert.Equal("made by the tests", gsFile.FootNote);
-                Assert.Equal(new[] { @"vehicles\bus\bus.script", "readme.txt" }, gsFile.ContentFileList.Select(c => c.FileNameAndPath));
+                Assert.Equal(new[] { @"vehicles\bus\bus.script", "readme.txt", "grüße.txt" }, gsFile.ContentFileList.Select(c => c.FileNameAndPath));
+                Assert.Equal(gsFile.ContentFileList, gsFile.RootFolder.ContentFileList);
+                // a second Open rebuilds the folder tree
+                gsFile.Open();
                 Assert.Equal(gsFile.ContentFileList, gsFile.RootFolder.ContentFileList);
                 Assert.Equal("SCRI", gsFile.ContentFileList[0].FileType);
                 gsFile.Extract(folder);
             }
             Assert.Equal(Encoding.UTF8.GetBytes(text), File.ReadAllBytes(Path.Combine(folder, @"vehicles\bus\bus.script")));
             Assert.Equal("hello", File.ReadAllText(Path.Combine(folder, "readme.txt")));
+            Assert.Equal("umlaut", File.ReadAllText(Path.Combine(folder, "grüße.txt")));
+        }
+
+        [Fact]
+        public void CompressFileWritesToANameWithoutAFolder()
+        {
+            string folder = TestFiles.NewFolder();
+            string currentDirectory = Environment.CurrentDirectory;
+            GSFileDataWriter gsFileDataWriter = new GSFileDataWriter(Path.Combine(folder, "objects.gs"));
+            try
+            {
+                Environment.CurrentDirectory = folder;
+                long compressedSize = gsFileDataWriter.CompressFile(TestFiles.WriteFile(folder, "local", "text"), "compressed.tmp");
+                Assert.Equal(new FileInfo(Path.Combine(folder, "compressed.tmp")).Length, compressedSize);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = currentDirectory;
+                gsFileDataWriter.Close();
+            }
         }
 
         [Theory]
@@ -93,12 +116,13 @@ namespace GSFileLibrary.Tests
                 Assert.Contains(added, gsFile.RootFolder.ContentFileList);
                 Assert.Equal(gsFile.ContentFileList.Take(3), changed);
                 Assert.Equal(new[] { 6, 5, 0, 7 }, gsFile.ContentFileList.Select(c => c.GetImageIndex()));
+                gsFile.FootNote = "Grüße";
                 gsFile.Save(saved);
             }
             using (GSFile gsFile = Open(saved))
             {
                 Assert.Equal("objects", gsFile.BaseFolderName);
-                Assert.Equal("made by the tests", gsFile.FootNote);
+                Assert.Equal("Grüße", gsFile.FootNote);
                 Assert.Equal(new[] { "renamed.script", "c.script", @"textures\new.dds" }, gsFile.ContentFileList.Select(c => c.FileNameAndPath));
                 Assert.Equal(new[] { "text b", "text c", "new data" }, gsFile.ContentFileList.Select(ExtractText));
                 Assert.Equal(new[] { "SCRI", "DDS", "DDS" }, gsFile.ContentFileList.Select(c => c.FileType));
@@ -121,6 +145,17 @@ namespace GSFileLibrary.Tests
             {
                 Assert.Equal(new[] { "b.script", "new.dds" }, gsFile.ContentFileList.Select(c => c.FileNameAndPath));
                 Assert.Equal(new[] { "text b", "new data" }, gsFile.ContentFileList.Select(ExtractText));
+            }
+
+            string newArchive = Path.Combine(TestFiles.NewFolder(), "new.gs");
+            using (GSFile gsFile = new GSFile(newArchive))
+            {
+                gsFile.AddContentFile(17956864L, "SCRI", @"vehicles\bus.script", TestFiles.WriteFile(TestFiles.NewFolder(), "bus.script", "Name = Bus"));
+                gsFile.Save();
+            }
+            using (GSFile gsFile = Open(newArchive))
+            {
+                Assert.Equal("Name = Bus", ExtractText(gsFile.ContentFileList.Single()));
             }
         }
 

@@ -143,7 +143,7 @@ namespace GSFileLibrary
             this.binaryWriter.Write(bytes);
 
             // write zero byte into array until array has the given size
-            Int64 zeroBytes = stringSize - data.Length;
+            Int64 zeroBytes = stringSize - bytes.Length;
             if (zeroBytes > 0)
             {
                 for (Int64 i = 1; i <= zeroBytes; i++)
@@ -174,7 +174,7 @@ namespace GSFileLibrary
         /// <returns>Size of the compressed file</returns>
         public Int64 CompressFile(String inputFileName, String outputFileName)
         {
-            if (!Directory.Exists(Path.GetDirectoryName(outputFileName)))
+            if (!String.IsNullOrEmpty(Path.GetDirectoryName(outputFileName)) && !Directory.Exists(Path.GetDirectoryName(outputFileName)))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(outputFileName));
             }

@@ -293,6 +293,7 @@ namespace GSFileLibrary
             
             this.fileInfo = new FileInfo(fileName);
             contentFileList = new List<GSContentFile>();
+            rootFolder = new GSFolder(this, "root");
             gsFileDataReader = new GSFileDataReader(fileName);
             
             headerId = gsFileDataReader.IdString(4);
@@ -390,8 +391,9 @@ namespace GSFileLibrary
         {
             string tempFileName = Path.Combine(Settings.GetTemporaryFilePath(), @"Packing\TempSave.tmp");
             if (File.Exists(tempFileName)) File.Delete(tempFileName);
+            Directory.CreateDirectory(Path.GetDirectoryName(tempFileName));
             SaveWithProgress(tempFileName,progressHandler);
-            this.gsFileDataReader.Dispose();
+            this.Close();
             File.Delete(FileName);
             File.Copy(tempFileName,FileName);
         }

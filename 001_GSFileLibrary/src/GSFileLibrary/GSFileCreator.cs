@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 
 namespace GSFileLibrary
 {
@@ -155,12 +156,12 @@ namespace GSFileLibrary
             this.fileDataChunkHeader.ChunkSize = contentFilesSize - 16;
             
             if (!string.IsNullOrEmpty(footNote)) {
-                fileSize += (8 + footNote.Length);
+                fileSize += (8 + Encoding.Default.GetByteCount(footNote));
             }
             fileSize = fileSize - 8;
             this.fileInfoChunkHeader.ChunkSize = fileSize - 8;
             if (!string.IsNullOrEmpty(footNote)) {
-                this.fileInfoChunkHeader.ChunkSize -= (8 + footNote.Length);
+                this.fileInfoChunkHeader.ChunkSize -= (8 + Encoding.Default.GetByteCount(footNote));
             }
         }
         
@@ -229,7 +230,7 @@ namespace GSFileLibrary
             
             if (!string.IsNullOrEmpty(footNote)) {
                 gsFileDataWriter.Long(1L);
-                gsFileDataWriter.Long(footNote.Length);
+                gsFileDataWriter.Long(Encoding.Default.GetByteCount(footNote));
                 gsFileDataWriter.WriteDString(footNote);
             }
             gsFileDataWriter.Flush();
