@@ -147,17 +147,17 @@ namespace GSFileLibrary
             {
                 using (BinaryWriter binaryWriter = new BinaryWriter(ws, System.Text.Encoding.Default))
                 {
-                    if (byteCount >= 102400)
+                    if (byteCount >= Constants.BUFFER_SIZE)
                     {
                         for (Int64 i = 0; i < byteCount; )
                         {
-                            if ((i + 102400) <= byteCount)
+                            if ((i + Constants.BUFFER_SIZE) <= byteCount)
                             {
                                 // Read and store 100K data
-                                Byte[] src = this.Bytes(102400);
+                                Byte[] src = this.Bytes(Constants.BUFFER_SIZE);
                                 binaryWriter.Write(src);
                                 binaryWriter.Flush();
-                                i += 102400;
+                                i += Constants.BUFFER_SIZE;
                             }
                             else
                             {

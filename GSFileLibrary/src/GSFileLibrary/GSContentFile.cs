@@ -73,7 +73,7 @@ namespace GSFileLibrary
 			extractedFileName = localFileName;
 			
 			fileHeaderChunkType = contentChunkType;
-			fileHeaderChunkSize = 144;
+			fileHeaderChunkSize = Constants.CONTENTHEADER_SIZE;
 			fileType = contentFileType;
 			libraryPointer = -1;
 			
@@ -121,8 +121,8 @@ namespace GSFileLibrary
 				{
 					// keep the buffer small, drop the oldest block
 					if (buffer.Length >= 307200)
-						buffer = buffer.Remove(0, 102400);
-					char[] chars = reader.ReadChars(102400);
+						buffer = buffer.Remove(0, Constants.BUFFER_SIZE);
+					char[] chars = reader.ReadChars(Constants.BUFFER_SIZE);
 					buffer.Append(chars);
 					if (buffer.ToString().ToLower().Contains(searchValue.ToLower()))
 					{
@@ -264,17 +264,17 @@ namespace GSFileLibrary
 		public int GetImageIndex()
 		{
 			if (AddedContentFile)
-				return 7;
+				return Constants.ICON_ADD;
 			else if (!IncludeToArchive)
-				return 6;
+				return Constants.ICON_EXCLUDE;
 			else if (this.renamed)
-				return 5;
+				return Constants.ICON_RENAME;
 			else if (this.Edited)
-				return 4;
+				return Constants.ICON_EDIT;
 			else if (this.Extracted)
-				return 1;
+				return Constants.ICON_EXPORTED;
 			else
-				return 0;
+				return Constants.ICON_LOADED;
 		}
 		
 		public void Rename(string fileName)

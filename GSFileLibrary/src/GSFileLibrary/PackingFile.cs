@@ -9,7 +9,7 @@ namespace GSFileLibrary
     public class GSPackingFile
     {
         private const long STRINGSIZE = 128;
-        private const long HEADERSIZE = 144 + 8;
+        private const long HEADERSIZE = Constants.CONTENTHEADER_SIZE + 8;
 
         private string localFileName;
         private string resourceFileName;
@@ -116,7 +116,7 @@ namespace GSFileLibrary
         public void WriteHeader()
         {
             gsFileDataWriter.Long(17956864L);
-            gsFileDataWriter.Long(0x90);
+            gsFileDataWriter.Long(Constants.CONTENTHEADER_SIZE);
             gsFileDataWriter.WriteDString(fileType, 4);
             gsFileDataWriter.Long(libraryPointer);
             gsFileDataWriter.Long(UncompressedFileSize);
