@@ -13,8 +13,8 @@ namespace GSFileLibrary
             this.buttonOk = new System.Windows.Forms.Button();
             this.labelChunkType = new System.Windows.Forms.Label();
             this.labelFileType = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
+            this.labelFileNameAndPath = new System.Windows.Forms.Label();
+            this.labelLocalFile = new System.Windows.Forms.Label();
             this.comboBoxChunkType = new System.Windows.Forms.ComboBox();
             this.textBoxFileNameAndPath = new System.Windows.Forms.TextBox();
             this.textBoxLocalFile = new System.Windows.Forms.TextBox();
@@ -62,23 +62,23 @@ namespace GSFileLibrary
             this.labelFileType.TabIndex = 6;
             this.labelFileType.Text = "File type";
             // 
-            // label1
+            // labelFileNameAndPath
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(12, 95);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(97, 13);
-            this.label1.TabIndex = 7;
-            this.label1.Text = "File name and path";
+            this.labelFileNameAndPath.AutoSize = true;
+            this.labelFileNameAndPath.Location = new System.Drawing.Point(12, 95);
+            this.labelFileNameAndPath.Name = "labelFileNameAndPath";
+            this.labelFileNameAndPath.Size = new System.Drawing.Size(97, 13);
+            this.labelFileNameAndPath.TabIndex = 7;
+            this.labelFileNameAndPath.Text = "File name and path";
             // 
-            // label2
+            // labelLocalFile
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(12, 69);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(49, 13);
-            this.label2.TabIndex = 8;
-            this.label2.Text = "Local file";
+            this.labelLocalFile.AutoSize = true;
+            this.labelLocalFile.Location = new System.Drawing.Point(12, 69);
+            this.labelLocalFile.Name = "labelLocalFile";
+            this.labelLocalFile.Size = new System.Drawing.Size(49, 13);
+            this.labelLocalFile.TabIndex = 8;
+            this.labelLocalFile.Text = "Local file";
             // 
             // comboBoxChunkType
             // 
@@ -137,8 +137,8 @@ namespace GSFileLibrary
             this.Controls.Add(this.textBoxLocalFile);
             this.Controls.Add(this.textBoxFileNameAndPath);
             this.Controls.Add(this.comboBoxChunkType);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labelLocalFile);
+            this.Controls.Add(this.labelFileNameAndPath);
             this.Controls.Add(this.labelFileType);
             this.Controls.Add(this.labelChunkType);
             this.Controls.Add(this.buttonCancel);
@@ -162,8 +162,8 @@ namespace GSFileLibrary
         private System.Windows.Forms.Button buttonOk;
         private System.Windows.Forms.Label labelChunkType;
         private System.Windows.Forms.Label labelFileType;
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label labelFileNameAndPath;
+        private System.Windows.Forms.Label labelLocalFile;
         private System.Windows.Forms.ComboBox comboBoxChunkType;
         private System.Windows.Forms.TextBox textBoxFileNameAndPath;
         private System.Windows.Forms.TextBox textBoxLocalFile;

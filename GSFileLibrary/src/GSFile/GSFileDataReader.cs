@@ -81,11 +81,11 @@ namespace GSFileLibrary
         {
             Boolean isOk = true;
             // read as many chars from stream as the expected value has
-            String ksName = this.IdString(value.Length);
+            String readValue = this.IdString(value.Length);
             // compare value and read bytes
             for (int i = 0; i < value.Length; i++)
             {
-                if (value[i] != ksName[i])
+                if (value[i] != readValue[i])
                 {
                     isOk = false;
                 }

@@ -22,8 +22,8 @@ namespace GSFileLibrary
         
         private void Load()
         {
-            string nTFilePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            Settings gsFileSettings = new Settings(Path.Combine(nTFilePath,"GSConfiguration.xml"));
+            string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            Settings gsFileSettings = new Settings(Path.Combine(assemblyPath,"GSConfiguration.xml"));
             int contentChunkTypeCount = Convert.ToInt32(gsFileSettings.SettingsData["ContentChunkTypeCount"]);
             for (int i = 1; i <= contentChunkTypeCount; i++ ){
                 this.ContentChunkTypeList.Add(Convert.ToInt32(gsFileSettings.SettingsData["ContentChunkType_" + i.ToString()]));

@@ -244,7 +244,7 @@ namespace GSFileLibrary
         /// <summary>
         /// Extract the content files into the given folder.
         /// </summary>
-        /// <param name="progressHandler">instance of <see cref="ProgressHandlerForm"/>.</param>
+        /// <param name="progressHandler">instance of <see cref="ProgressHandlerInf"/>.</param>
         /// <param name="folderPath"><see cref="string"/> representing the folder where the extracted content files will be saved.</param>
         public void Extract(ProgressHandlerInf progressHandler, string folderPath)
         {
@@ -284,10 +284,10 @@ namespace GSFileLibrary
         /// <summary>
         /// Open the GS-Riviera file.
         /// </summary>
-        /// <param name="progressHandler">instance of <see cref="ProgressHandlerForm"/>.</param>
+        /// <param name="progressHandler">instance of <see cref="ProgressHandlerInf"/>.</param>
         public void Open(ProgressHandlerInf progressHandler)
         {
-            long fileLength = 0;
+            long position = 0;
             
             this.Close();
             
@@ -323,7 +323,7 @@ namespace GSFileLibrary
             {
                 
                 if (i == 1) {
-                    fileLength = gsFileDataReader.Position;
+                    position = gsFileDataReader.Position;
                     long chunkType = gsFileDataReader.Long();
                     if (chunkType == 18022400L) {
                         long chunkLength = gsFileDataReader.Long();
@@ -334,7 +334,7 @@ namespace GSFileLibrary
                         baseFolderName = gsFileDataReader.GetDString(chunkLength);
                         i = 0;
                     } else {
-                        gsFileDataReader.Position = fileLength;
+                        gsFileDataReader.Position = position;
                         GSContentFile gsContentFile = new GSContentFile(this, gsFileDataReader);
                         contentFileList.Add(gsContentFile);
                         InsertToFolderPath(gsContentFile);
@@ -349,20 +349,20 @@ namespace GSFileLibrary
             
             if (progressHandler != null) progressHandler.SubProgress((int)fileCount, "Reading file data chunk");
             
-            fileLength = gsFileDataReader.Position;
+            position = gsFileDataReader.Position;
             gsFileDataReader.Position = resourceInfoChunkHeader.ChunkSize + 24;
             fileDataChunkHeader = new GSChunkHeader(gsFileDataReader);
             if (fileDataChunkHeader.ChunkType != 18874368L) {
-                gsFileDataReader.Position = fileLength;
+                gsFileDataReader.Position = position;
                 fileDataChunkHeader = new GSChunkHeader(gsFileDataReader);
                 if (fileDataChunkHeader.ChunkType != 18874368L) {
                     throw new Exception("ZLibData chunk expected.");
                 }
             }
             
-            fileLength = gsFileDataReader.Position;
+            position = gsFileDataReader.Position;
             
-            gsFileDataReader.Position = fileLength + fileDataChunkHeader.ChunkSize;
+            gsFileDataReader.Position = position + fileDataChunkHeader.ChunkSize;
             
             if (progressHandler != null) progressHandler.SubInit(fileCount, "Reading footer");
             if (fileInfoChunkHeader.ChunkSize + 16 < gsFileDataReader.Length) {
@@ -386,7 +386,7 @@ namespace GSFileLibrary
         /// <summary>
         /// Save the current GS-Riviera file.
         /// </summary>
-        /// <param name="progressHandler">instance of <see cref="ProgressHandlerForm"/>.</param>
+        /// <param name="progressHandler">instance of <see cref="ProgressHandlerInf"/>.</param>
         public void SaveWithProgress(ProgressHandlerInf progressHandler)
         {
             string tempFileName = Path.Combine(Settings.GetTemporaryFilePath(), @"Packing\TempSave.tmp");
@@ -411,7 +411,7 @@ namespace GSFileLibrary
         /// Save the content files to the new GS-Riviera file.
         /// </summary>
         /// <param name="saveFileName"><see cref="string"/> representing the location where the GS-Riviera file should be created.</param>
-        /// <param name="progressHandler">instance of <see cref="ProgressHandlerForm"/>.</param>
+        /// <param name="progressHandler">instance of <see cref="ProgressHandlerInf"/>.</param>
         public void SaveWithProgress(string saveFileName, ProgressHandlerInf progressHandler)
         {
             using (GSFileCreator gsFileCreator = new GSFileCreator(saveFileName)) {

@@ -133,7 +133,7 @@ namespace GSFileLibrary
         private void Prepare()
         {
             
-            long headerPosition = GetMainHaiderSize();
+            long headerPosition = GetMainHeaderSize();
             
             foreach (GSPackingFile gsPackingFile in packingFileList) {
                 headerPosition += gsPackingFile.HeaderSize;
@@ -165,7 +165,7 @@ namespace GSFileLibrary
             }
         }
         
-        private long GetMainHaiderSize() {
+        private long GetMainHeaderSize() {
             long mainHeaderSize = 0;
             mainHeaderSize += 4;
             mainHeaderSize += 4;
@@ -182,7 +182,7 @@ namespace GSFileLibrary
         /// <summary>
         /// Create the GS-Riviera file.
         /// </summary>
-        /// <param name="progressHandler">the instance of <see cref="ProgressHandlerForm"/>.</param>
+        /// <param name="progressHandler">the instance of <see cref="ProgressHandlerInf"/>.</param>
         public void Create(ProgressHandlerInf progressHandler)
         {
             int i = 0;
