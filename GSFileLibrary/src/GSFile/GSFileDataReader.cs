@@ -102,9 +102,7 @@ namespace GSFileLibrary
         public String IdString(Int32 length)
         {
             Char[] chars = this.binaryReader.ReadChars(length);
-            StringBuilder sb = new StringBuilder();
-            sb.Append(chars);
-            return sb.ToString();
+            return new String(chars);
         }
 
         /// <summary>

@@ -47,9 +47,7 @@ namespace GSFileLibrary
 			fileHeaderChunkSize = gsFileDataReader.Long();
 			fileType = gsFileDataReader.GetDString(4);
 			libraryPointer = gsFileDataReader.Long();
-			long endPosition = gsFileDataReader.Position;
-			endPosition = endPosition - startPosition;
-			libraryPointer = libraryPointer + endPosition;
+			libraryPointer = libraryPointer + (gsFileDataReader.Position - startPosition);
 			uncompressedFileSize = gsFileDataReader.Long();
 			gsContentSize = gsFileDataReader.Long();
 			fileNameAndPath = gsFileDataReader.GetDString(fileHeaderChunkSize - 16);
@@ -81,8 +79,7 @@ namespace GSFileLibrary
 			uncompressedFileSize = fi.Length;
 			gsContentSize = -1;
 
-			this.fileNameAndPath = fileNameAndPath;
-			this.fileNameAndPath = this.fileNameAndPath.Replace("/", @"\");
+			this.fileNameAndPath = fileNameAndPath.Replace("/", @"\");
 			originalFileName = this.fileNameAndPath;
 			
 			if (!string.IsNullOrEmpty(this.fileNameAndPath))

@@ -63,14 +63,14 @@ namespace GSFileLibrary
 			string extension = Path.GetExtension(fileName).ToLower();
 			GetContentTypeForm typeForm;
 
-			switch (extension.ToLower())
+			switch (extension)
 			{
 				case ".dds":
 					return "DDS";
 				default:
-					if (tempFileTypeMatchingList.ContainsKey(extension.ToLower()))
+					if (tempFileTypeMatchingList.ContainsKey(extension))
 					{
-						return tempFileTypeMatchingList[extension.ToLower()];
+						return tempFileTypeMatchingList[extension];
 					}
 					else
 					{
@@ -79,7 +79,7 @@ namespace GSFileLibrary
 						{
 							if(MessageBox.Show("Do you want to set the chunk type \"" + typeForm.ChunkType + "\" for all files with the extension \"" + extension + "\"?", "Set file type for all", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == DialogResult.Yes)
 							{
-								tempFileTypeMatchingList.Add(extension.ToLower(), typeForm.ChunkType);
+								tempFileTypeMatchingList.Add(extension, typeForm.ChunkType);
 							}
 							return typeForm.ChunkType;
 						}
